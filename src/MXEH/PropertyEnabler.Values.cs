@@ -53,18 +53,18 @@ namespace MXEH
         {
             Element element = (Element)instanceData;
             string model, stringName;
-            GetMXInfo(element, out model, out stringName);
-            MXStringRecord record = MXRecord.Get<MXStringRecord>(element);
             switch ((PropertyIndex)propertyData)
             {
                 case PropertyIndex.ModelName:
+                    GetMXInfo(element, out model, out stringName);
                     return model;
                 case PropertyIndex.StringName:
+                    GetMXInfo(element, out model, out stringName);
                     return stringName;
                 case PropertyIndex.DrawingObject:
-                    return record?.DrawingObject;
+                    return MXRecord.Get<MXStringRecord>(element)?.DrawingObject;
                 default:
-                    return record?.Subreference;
+                    return MXRecord.Get<MXStringRecord>(element)?.Subreference;
             }
         }
 
