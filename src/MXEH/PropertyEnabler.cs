@@ -338,12 +338,8 @@ namespace MXEH
 
                     AddProperty(m_stringInfoClass, "ModelName",         PropertyExtendedType.Unknown, SortPriority.ModelName,           MXCategory, PropertyIndex.ModelName,        true, stringType, "Model Name");
                     AddProperty(m_stringInfoClass, "StringName",        PropertyExtendedType.Unknown, SortPriority.StringName,          MXCategory, PropertyIndex.StringName,       true, stringType, "String Name");
-                    // PropertyIndex.QVAOrigin has the value 3, the same number as
-                    // PropertyIndex.DrawingObject.
-                    AddProperty(m_stringInfoClass, "DrawingObject",     PropertyExtendedType.Unknown, SortPriority.DrawingObject,       MXCategory, PropertyIndex.QVAOrigin,        true, stringType, "Drawing Object");
-                    // PropertyIndex.QVARestrictionEnd has the value 6, the same number as
-                    // PropertyIndex.Subreference.
-                    AddProperty(m_stringInfoClass, "Subreference",      PropertyExtendedType.Unknown, SortPriority.Subreference,        MXCategory, PropertyIndex.QVARestrictionEnd,true, stringType, "Subreference");
+                    AddProperty(m_stringInfoClass, "DrawingObject",     PropertyExtendedType.Unknown, SortPriority.DrawingObject,       MXCategory, PropertyIndex.DrawingObject,    true, stringType, "Drawing Object");
+                    AddProperty(m_stringInfoClass, "Subreference",      PropertyExtendedType.Unknown, SortPriority.Subreference,        MXCategory, PropertyIndex.Subreference,     true, stringType, "Subreference");
                 }
 
                 return m_stringInfoClass;
