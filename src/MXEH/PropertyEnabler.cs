@@ -267,14 +267,14 @@ namespace MXEH
                     m_qvaInfoClass = new LightweightClass("MXQVAInfo");
 
                     //  mxString
-                    AddProperty(m_qvaInfoClass, "ModelName",           PropertyExtendedType.Unknown, SortPriority.QVEModel,                   QVACategory, PropertyIndex.ModelName,             true, stringType, "Model Name");
-                    AddProperty(m_qvaInfoClass, "StringName",          PropertyExtendedType.Unknown, SortPriority.QVEString,                  QVACategory, PropertyIndex.StringName,            true, stringType, "String Name");
+                    AddProperty(m_qvaInfoClass, "ModelName",           PropertyExtendedType.Unknown, SortPriority.QVAModel,                   QVACategory, PropertyIndex.ModelName,             true, stringType, "Model Name");
+                    AddProperty(m_qvaInfoClass, "StringName",          PropertyExtendedType.Unknown, SortPriority.QVAString,                  QVACategory, PropertyIndex.StringName,            true, stringType, "String Name");
 
                     //  QVAInfo
                     AddProperty(m_qvaInfoClass, "Origin",              PropertyExtendedType.Unknown, SortPriority.QVAOrigin,                  QVACategory, PropertyIndex.QVAOrigin,             true, pointType, "Origin");
                     AddProperty(m_qvaInfoClass, "IsRestricted",        PropertyExtendedType.Unknown, SortPriority.QVAIsRestricted,            QVACategory, PropertyIndex.QVAIsRestricted,       true, boolType, "IsRestricted");
                     AddProperty(m_qvaInfoClass, "IsBaseline",          PropertyExtendedType.Unknown, SortPriority.QVAIsBaseline,              QVACategory, PropertyIndex.QVAIsBaseline,         true, boolType, "IsBaseline");
-                    AddProperty(m_qvaInfoClass, "IsReversed",          PropertyExtendedType.Unknown, SortPriority.QVESurfaceName,             QVACategory, PropertyIndex.QVAIsReversed,         true, boolType, "IsReversed");
+                    AddProperty(m_qvaInfoClass, "IsReversed",          PropertyExtendedType.Unknown, SortPriority.QVAIsReversed,              QVACategory, PropertyIndex.QVAIsReversed,         true, boolType, "IsReversed");
                     AddProperty(m_qvaInfoClass, "StartRestriction",    PropertyExtendedType.Unknown, SortPriority.QVARestrictionStart,        QVACategory, PropertyIndex.QVARestrictionStart,   true, doubleType, "StartRestriction");
                     AddProperty(m_qvaInfoClass, "EndRestriction",      PropertyExtendedType.Unknown, SortPriority.QVARestrictionEnd,          QVACategory, PropertyIndex.QVARestrictionEnd,     true, doubleType, "EndRestriction");
                     AddProperty(m_qvaInfoClass, "Datum",               PropertyExtendedType.Unknown, SortPriority.QVADatum,                   QVACategory, PropertyIndex.QVADatum,              true, doubleType, "Datum");
