@@ -54,9 +54,7 @@ public class MXEHAddIn : Bentley.MicroStation.AddIn
         // The resource manager is built on first use and then reused for every later lookup.
         if (null == s_stringResourceManager)
         {
-            System.Reflection.Assembly thisExe;
-            thisExe = System.Reflection.Assembly.GetExecutingAssembly();
-            s_stringResourceManager = new System.Resources.ResourceManager ("MXEH.LocalizableStrings", thisExe);
+            s_stringResourceManager = new System.Resources.ResourceManager ("MXEH.LocalizableStrings", System.Reflection.Assembly.GetExecutingAssembly());
         }
         System.String localizedString = s_stringResourceManager.GetString(key);
         if (null == localizedString)
